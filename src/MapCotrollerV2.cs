@@ -20,8 +20,6 @@ public class MapCotrollerV2 : MonoBehaviour
 
     public GameObject LockLayer;
 
-    private float _hight;
-
     private void Start()
     {
         Index = DataController.MapIndex;
@@ -41,9 +39,7 @@ public class MapCotrollerV2 : MonoBehaviour
     }
     private void SelectedLesson()
     {
-        _hight = Mathf.Lerp(Path.sizeDelta.y, Index * 100 + 50, .05f);
-
-        Path.sizeDelta = new Vector2(6, _hight);
+        Path.sizeDelta = new Vector2(6, Mathf.Lerp(Path.sizeDelta.y, Index * 100 + 50, .05f));
         for (int i = 0; i < ActiveCircle.Length; i++)
         {
             ActiveCircle[i].sizeDelta = new Vector2(36,Mathf.Lerp(ActiveCircle[i].sizeDelta.y,i == Index ? 36 : 10, .1f));

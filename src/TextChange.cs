@@ -14,7 +14,6 @@ public class TextChange : MonoBehaviour {
 
     void Change()
     {
-        int index = (int)Slider.value;
-        TextObj.text = Text[index];
+        TextObj.text = Text[(int)Slider.value];
     }
 }
