@@ -36,10 +36,10 @@ public class LogoScript : MonoBehaviour
     {
         DataController.CopyrightAccepted = true;
         DataController.Save();
-        StartCoroutine(Accept1());
+        StartCoroutine(FadeOut());
     }
 
-    private IEnumerator Accept1()
+    private IEnumerator FadeOut()
     {
         Acception.GetComponent<Animator>().SetTrigger("FadeOut");
         yield return new WaitForSeconds(0.7f);

@@ -50,10 +50,10 @@ public class MapUIController : MonoBehaviour
         BtnImage.sprite = _zoomIn ? Plus : Minus;
 
         // Zoom Coroutine
-        StartCoroutine(Zoom1());
+        StartCoroutine(ZoomAnimation());
     }
 
-    IEnumerator Zoom1()
+    IEnumerator ZoomAnimation()
     {
         float timer = 0;
         while (timer < 1f)
